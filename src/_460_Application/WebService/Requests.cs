@@ -21,8 +21,10 @@ namespace _460_Application.WebService
         public Requests()
         {
             // The trailing slash lets relative paths like "ParkingLots" resolve under "api/".
-            // Dropping it, or starting a path with "/", would lose that segment.
-            _client.BaseAddress = new Uri("http://parking-api.example:3910/api/");
+            // Dropping it, or starting a path with "/", would lose that segment. PARKING_API_URL,
+            // when set, replaces the default address.
+            _client.BaseAddress = new Uri(Environment.GetEnvironmentVariable("PARKING_API_URL")
+                ?? "http://parking-api.example:3910/api/");
 
             // inialize any json options
             _jsonOptions = new JsonSerializerOptions
