@@ -1,4 +1,4 @@
-using AdminApplication.Models;
+using Parking_Project.Models;
 using AdminApplication.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
