@@ -50,7 +50,7 @@ namespace AdminApplication.Tests
             Assert.Equal(new[] { "1", "2" }, pickers[1].Items);
             Assert.Equal(1, viewModel.Stack1ParkingSpot.SpotNumber);
             viewModel.Stack2StartTime = TimeSpan.FromHours(9);
-            Find<CheckBox>(page).First().IsChecked = true;
+            viewModel.Stack3IsMChecked = true;
             Press(page, "Find open parking spots", () => viewModel.Stack2OpenIsVisible);
 
             var loadedLots = viewModel.ParkingLots;
