@@ -66,17 +66,20 @@ namespace ParkingApi
 
             api.MapGet("ParkingLots", () => data.ParkingLots);
 
-            api.MapGet($"ParkingLots/Open/{date}/{window}",
-                (int year, int month, int day, int startHour, int startMinute, int endHour, int endMinute) => data.ParkingLots
-                    .Select(lot => new KeyValuePair<ParkingLot, int>(lot, lot.ParkingSpots.Count(spot =>
-                        !IsTaken(spot, year, month, day, startHour, startMinute, endHour, endMinute))))
-                    .OrderByDescending(pair => pair.Value).ToList());
+            // Open answers the spots that no reservation overlaps, Taken those that one does; lots
+            // come with the count of such spots, most first.
+            foreach (var (path, taken) in new[] { ("Open", false), ("Taken", true) })
+            {
+                api.MapGet($"ParkingLots/{path}/{date}/{window}",
+                    (int year, int month, int day, int startHour, int startMinute, int endHour, int endMinute) => data.ParkingLots
+                        .Select(lot => new KeyValuePair<ParkingLot, int>(lot, lot.ParkingSpots.Count(spot =>
+                            IsTaken(spot, year, month, day, startHour, startMinute, endHour, endMinute) == taken)))
+                        .OrderByDescending(pair => pair.Value).ToList());
 
-            api.MapGet($"ParkingLots/Taken/{date}/{window}",
-                (int year, int month, int day, int startHour, int startMinute, int endHour, int endMinute) => data.ParkingLots
-                    .Select(lot => new KeyValuePair<ParkingLot, int>(lot, lot.ParkingSpots.Count(spot =>
-                        IsTaken(spot, year, month, day, startHour, startMinute, endHour, endMinute))))
-                    .OrderByDescending(pair => pair.Value).ToList());
+                api.MapGet($"ParkingSpots/{path}/{date}/{window}",
+                    (int year, int month, int day, int startHour, int startMinute, int endHour, int endMinute) => AllSpots()
+                        .Where(spot => IsTaken(spot, year, month, day, startHour, startMinute, endHour, endMinute) == taken).ToList());
+            }
 
             api.MapGet($"ParkingLots/{days}/{window}",
                 (bool m, bool t, bool w, bool r, bool f, bool s, bool u, int startHour, int startMinute, int endHour, int endMinute) => data.ParkingLots
@@ -92,14 +95,6 @@ namespace ParkingApi
                     && reservation.DateOfReservation.Date == now.Date
                     && reservation.StartTime <= now.TimeOfDay && now.TimeOfDay < reservation.EndTime);
             });
-
-            api.MapGet($"ParkingSpots/Open/{date}/{window}",
-                (int year, int month, int day, int startHour, int startMinute, int endHour, int endMinute) => AllSpots()
-                    .Where(spot => !IsTaken(spot, year, month, day, startHour, startMinute, endHour, endMinute)).ToList());
-
-            api.MapGet($"ParkingSpots/Taken/{date}/{window}",
-                (int year, int month, int day, int startHour, int startMinute, int endHour, int endMinute) => AllSpots()
-                    .Where(spot => IsTaken(spot, year, month, day, startHour, startMinute, endHour, endMinute)).ToList());
 
             api.MapGet($"ParkingSpots/{days}/{window}",
                 (bool m, bool t, bool w, bool r, bool f, bool s, bool u, int startHour, int startMinute, int endHour, int endMinute) => AllSpots()
