@@ -111,7 +111,7 @@ namespace AdminApplication.Tests
         public static Page OpenPage(string title)
         {
             var shell = (Shell)new App().MainPage;
-            var content = shell.Items.SelectMany(item => item.Items).SelectMany(section => section.Items).Single(c => c.Title == title);
+            var content = AdminHost.Program.Tabs(shell).Single(c => c.Title == title);
             return ((IShellContentController)content).GetOrCreateContent();
         }
 

@@ -12,7 +12,7 @@ namespace AdminApplication.Tests
         {
             var shell = (Shell)new App().MainPage;
 
-            var tabs = shell.Items.SelectMany(item => item.Items).SelectMany(section => section.Items).Select(content =>
+            var tabs = AdminHost.Program.Tabs(shell).Select(content =>
             {
                 var page = ((IShellContentController)content).GetOrCreateContent();
                 return $"{content.Title}: {page.GetType().Name}, {page.BindingContext.GetType().Name}";
